@@ -1,0 +1,12 @@
+namespace Cohiba.Core.UI
+{
+    /// <summary>
+    /// Kind of data a graph's axis shows.
+    /// </summary>
+    public enum DisplayContext
+    {
+        Frequency,
+        WiFi,
+        Zigbee
+    }
+}

@@ -1,0 +1,38 @@
+namespace Ralnovan.Core.Gfx {
+    partial class RenderView {
+        
+        // Required designer variable.
+        private System.ComponentModel.IContainer components = null;
+        
+        protected override void Dispose(bool disposing) {
+            if (disposing)
+            {
+                if (components != null)
+                {
+                    components.Dispose();
+                }
+                
+                if (_graphicsDevice != null)
+                {
+                    _graphicsDevice.Dispose();
+                }
+            }
+            
+            base.Dispose(disposing);
+        }
+        
+        #region Component Designer generated code
+        
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+        }
+        
+        #endregion
+    }
+}
