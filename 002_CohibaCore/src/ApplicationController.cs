@@ -418,6 +418,7 @@ namespace Cohiba.Core
             if (null != _deviceManager)
             {
                 _deviceManager.Stop();
+                UnregisterEvents();
                 _deviceManager = null;
             }
 

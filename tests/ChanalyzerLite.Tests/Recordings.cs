@@ -59,6 +59,14 @@ namespace ChanalyzerLite.Tests
             return writer;
         }
 
+        /// <summary>
+        /// A sample file of stubs/, copied beside the tests.
+        /// </summary>
+        public static string Sample(string name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
+        }
+
         public static string TempName(string ext)
         {
             return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ext);
