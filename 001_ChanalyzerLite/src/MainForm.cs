@@ -370,10 +370,10 @@ namespace Chanalyzer.Lite
                     _workspace.DisplayContext = DisplayContext.Frequency;
                     break;
                 case "WiFi":
-                    _workspace.DisplayContext = DisplayContext.WiFiChannels;
+                    _workspace.DisplayContext = DisplayContext.WiFi;
                     break;
                 case "Zigbee":
-                    _workspace.DisplayContext = DisplayContext.ZigbeeChannels;
+                    _workspace.DisplayContext = DisplayContext.Zigbee;
                     break;
             }
             UpdateDisplayContext();
@@ -475,13 +475,13 @@ namespace Chanalyzer.Lite
 
         private void wiFiChannelsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            _workspace.DisplayContext = DisplayContext.WiFiChannels;
+            _workspace.DisplayContext = DisplayContext.WiFi;
             UpdateDisplayContext();
         }
 
         private void zigbeeChannelsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            _workspace.DisplayContext = DisplayContext.ZigbeeChannels;
+            _workspace.DisplayContext = DisplayContext.Zigbee;
             UpdateDisplayContext();
         }
 
@@ -501,10 +501,10 @@ namespace Chanalyzer.Lite
                 case DisplayContext.Frequency :
                     frequencyToolStripMenuItem.Checked = true;
                     break;
-                case DisplayContext.WiFiChannels :
+                case DisplayContext.WiFi :
                     wiFiChannelsToolStripMenuItem.Checked = true;
                     break;
-                case DisplayContext.ZigbeeChannels :
+                case DisplayContext.Zigbee :
                     zigbeeChannelsToolStripMenuItem.Checked = true;
                     break;
             }

@@ -49,7 +49,10 @@ namespace Cohiba.Menus
             _adapterBox.SelectedIndexChanged += new EventHandler(AdapterBoxSelectedIndexChanged);
             _adapterBox.DropDown += new EventHandler(AdapterBoxDropDown);
 
-            Items.AddRange(new ToolStripItem[] { label, _adapterBox });
+            // The items stand at the right end: the main tool bar lies over the left end.
+            label.Alignment = ToolStripItemAlignment.Right;
+            _adapterBox.Alignment = ToolStripItemAlignment.Right;
+            Items.AddRange(new ToolStripItem[] { _adapterBox, label });
         }
 
         #endregion

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using SandDock;
+using TD.SandDock;
 using Cohiba.Core.UI;
 using System.ComponentModel;
 

@@ -16,10 +16,22 @@ namespace RalnoVan.UI.Views
     {
         #region Implementation of ISpectrumView
 
+        public Ralnovan.Core.Utils.StreamInfo Info
+        {
+            get { return null; }
+            set { }
+        }
+
+        public Cohiba.MarkerCollection Markers
+        {
+            get { return null; }
+            set { }
+        }
+
         public DisplayContext DisplayContext
         {
-            get { return DisplayContext.Spectrum; }
-            // Assignments are ignored, so the getter always reports Spectrum.
+            get { return DisplayContext.Frequency; }
+            // Assignments are ignored, so the getter always reports Frequency.
             set { }
         }
 

@@ -36,7 +36,7 @@ namespace RalnoVan.UI.Views
         protected EditTool _activeTool = EditTool.NullTool;
         protected Rectangle _graphRect;                         // -Area to draw graph
         protected MarkerCollection _markers = null;
-        protected DisplayContext _displayContext = DisplayContext.Spectral;
+        protected DisplayContext _displayContext = DisplayContext.Frequency;
                 
         protected bool _displayInspector = false;               // -Show/hide the floating info box
         protected Bitmap _toolBitmap;                           // -Bitmap containing floating info box
@@ -557,7 +557,7 @@ namespace RalnoVan.UI.Views
 
                 switch (_displayContext)
                 {
-                    case DisplayContext.Spectral:
+                    case DisplayContext.Frequency:
                         // Label spacing grows as the scale shrinks so labels do not overlap; 30 or
                         // more pixels per MHz labels every MHz.
                         int mhzIncrement = 1;
@@ -616,7 +616,7 @@ namespace RalnoVan.UI.Views
                         }
                         break;
 
-                    case DisplayContext.Channel:
+                    case DisplayContext.WiFi:
 
                         y = Height - Margin.Bottom + 5;
                         if (null != _wifiChannels)
@@ -652,7 +652,7 @@ namespace RalnoVan.UI.Views
                                     // Draws the left edge of the first channel, then each channel
                                     // draws its own right edge, so adjacent channels share one
                                     // line; this assumes the list is in ascending frequency order.
-                                    x = Margin.Left + (_zigbeeChannels[0].MinFreqMhz - _info.MinFrequencyMhz) * PixelsPerMHz;
+                                    x = Margin.Left + (((Channel)_zigbeeChannels[0]).MinFreqMhz - _info.MinFrequencyMhz) * PixelsPerMHz;
                                     gridpen.Color = _gridColor;
                                     gridpen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                                     g.DrawLine(gridpen, x, Margin.Top + 1, x, Margin.Top + _graphRect.Height + 1);
