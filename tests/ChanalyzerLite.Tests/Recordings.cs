@@ -67,13 +67,27 @@ namespace ChanalyzerLite.Tests
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
         }
 
+        /// <summary>
+        /// A sweep over 2400-2495 MHz (100 points) with a signal raised over Wi-Fi channel 6.
+        /// </summary>
+        public static SweepData Channel6Sweep(int second)
+        {
+            byte[] data = new byte[100];
+            for (int i = 0; i < data.Length; i++)
+            {
+                data[i] = (byte)((i >= 28 && i <= 50) ? 140 + i % 5 : 30 + i % 3);
+            }
+            return new SweepData(Start.AddSeconds(second), data);
+        }
+
         public static string TempName(string ext)
         {
             return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ext);
         }
 
         /// <summary>
-        /// Waits up to ten seconds for a condition that another thread brings about.
+        /// Waits up to ten seconds for a condition that another thread, or a message posted to
+        /// this one, brings about.
         /// </summary>
         public static bool WaitFor(Func<bool> condition)
         {
@@ -84,6 +98,7 @@ namespace ChanalyzerLite.Tests
                 {
                     return false;
                 }
+                System.Windows.Forms.Application.DoEvents();
                 Thread.Sleep(20);
             }
             return true;
