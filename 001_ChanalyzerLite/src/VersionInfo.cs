@@ -48,13 +48,22 @@ namespace Chanalyzer.Lite
                     _latestVersion = reader.ReadLine().Trim();
                     _downloadUrl = reader.ReadLine().Trim();
                 }
-                return new Version(_latestVersion) > new Version(Application.ProductVersion)
+                return Normalize(_latestVersion) > Normalize(Application.ProductVersion)
                     && _latestVersion != ignoreVersion;
             }
             catch (Exception)
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Missing parts count as 0, so "2.1" and "2.1.0.0" are the same version.
+        /// </summary>
+        private static Version Normalize(string version)
+        {
+            Version v = new Version(version);
+            return new Version(v.Major, v.Minor, Math.Max(v.Build, 0), Math.Max(v.Revision, 0));
         }
 
         /// <summary>

@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Chanalyzer.Lite;
+using Cohiba.Core.UI;
+using Cohiba.Core.Workspace;
+using Cohiba.Menus;
+using Ralnovan.WiSpy;
+using RalnoVan.Utils;
+using Xunit;
+
+namespace ChanalyzerLite.Tests
+{
+    /// <summary>
+    /// The main window as Program builds it, with the stand-in device.
+    /// </summary>
+    public class ProgramTests
+    {
+        /// <summary>
+        /// Closes the message boxes the program shows, such as its warning that oui.txt is not
+        /// beside the test host's exe.
+        /// </summary>
+        private static Timer _dismissMessages;
+
+        private static IWorkspace Start()
+        {
+            if (null == _dismissMessages)
+            {
+                _dismissMessages = new Timer();
+                _dismissMessages.Interval = 200;
+                _dismissMessages.Tick += delegate
+                {
+                    foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    {
+                        if (open.Modal && open.GetType().Name.Contains("MessageBox"))
+                        {
+                            open.Close();
+                        }
+                    }
+                };
+                _dismissMessages.Start();
+            }
+            ResourceService.Initialize();
+            Environment.SetEnvironmentVariable(DeviceManager.SweepFileVariable, Recordings.Sample("sample-sweeps.txt"));
+            Assembly program = typeof(MainForm).Assembly;
+            // No update check against the vendor's site from a test.
+            ApplicationSettingsBase settings = (ApplicationSettingsBase)program.GetType("Chanalyzer.Lite.Properties.Settings")
+                .GetProperty("Default").GetValue(null, null);
+            settings["NextUpdateCheck"] = DateTime.Now.AddDays(1);
+
+            MethodInfo createWorkspace = program.GetType("Chanalyzer.Lite.Program")
+                .GetMethod("CreateWorkspace", BindingFlags.Static | BindingFlags.NonPublic);
+            IWorkspace workspace = (IWorkspace)createWorkspace.Invoke(null, new object[] { null });
+            workspace.Window.Form.Show();
+            Application.DoEvents();
+            return workspace;
+        }
+
+        private static void Close(IWorkspace workspace)
+        {
+            workspace.Exit();
+            workspace.Window.Form.Dispose();
+            Application.DoEvents();
+        }
+
+        private static ToolStripMenuItem MenuItem(MainForm form, string name)
+        {
+            return MenuItem(form.MainMenu.Items, name);
+        }
+
+        private static ToolStripMenuItem MenuItem(ToolStripItemCollection items, string name)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                ToolStripMenuItem menuItem = item as ToolStripMenuItem;
+                if (null != menuItem)
+                {
+                    ToolStripMenuItem found = (menuItem.Name == name) ? menuItem : MenuItem(menuItem.DropDownItems, name);
+                    if (null != found)
+                    {
+                        return found;
+                    }
+                }
+            }
+            return null;
+        }
+
+        [Fact]
+        public void WindowsMenuTogglesTheToolsAndTheLayoutIsKept()
+        {
+            IWorkspace workspace = Start();
+            MainForm form = (MainForm)workspace.Window;
+            ToolStripMenuItem windows = MenuItem(form, "Tools");
+            Assert.Equal("&Windows", windows.Text);
+            List<string> names = new List<string>();
+            foreach (MenuCommand item in windows.DropDownItems)
+            {
+                names.Add(item.Text);
+                Assert.True(item.Checked);
+            }
+            Assert.Equal(new string[] { "Networks", "Channels", "Markers" }, names.ToArray());
+
+            MenuCommand networks = (MenuCommand)windows.DropDownItems[0];
+            networks.PerformClick();
+            Assert.False(form.ToolIsOpen(networks.Tool));
+            Assert.False(networks.Checked);
+            Close(workspace);
+
+            // The next run opens with the same tools closed.
+            workspace = Start();
+            form = (MainForm)workspace.Window;
+            networks = (MenuCommand)MenuItem(form, "Tools").DropDownItems[0];
+            Assert.False(networks.Checked);
+            Assert.False(form.ToolIsOpen(networks.Tool));
+            networks.PerformClick();
+            Assert.True(form.ToolIsOpen(networks.Tool));
+            Assert.True(networks.Checked);
+            Close(workspace);
+        }
+
+        [Fact]
+        public void XAxisChoiceIsKeptAcrossRuns()
+        {
+            IWorkspace workspace = Start();
+            MenuItem((MainForm)workspace.Window, "zigbeeChannelsToolStripMenuItem").PerformClick();
+            Assert.Equal(DisplayContext.Zigbee, workspace.DisplayContext);
+            Close(workspace);
+
+            workspace = Start();
+            MainForm form = (MainForm)workspace.Window;
+            Assert.Equal(DisplayContext.Zigbee, workspace.DisplayContext);
+            Assert.True(MenuItem(form, "zigbeeChannelsToolStripMenuItem").Checked);
+            Assert.False(MenuItem(form, "wiFiChannelsToolStripMenuItem").Checked);
+            MenuItem(form, "wiFiChannelsToolStripMenuItem").PerformClick();
+            Close(workspace);
+        }
+
+        [Fact]
+        public void ToolbarPresetChoiceReconfiguresTheDevice()
+        {
+            IWorkspace workspace = Start();
+            ToolStripComboBox presets = (ToolStripComboBox)workspace.Window.ToolBar.Items["presetBox"];
+            Assert.True(Recordings.WaitFor(delegate { return presets.Items.Count > 0 && presets.SelectedIndex >= 0; }));
+            Assert.Equal(workspace.ApplicationController.CurrentConfig.Name, presets.SelectedItem);
+
+            int choice = (presets.SelectedIndex + 1) % presets.Items.Count;
+            presets.SelectedIndex = choice;
+            Assert.Equal(presets.Items[choice], workspace.ApplicationController.CurrentConfig.Name);
+            // The device's new file reaches the toolbar again with the choice selected.
+            Assert.True(Recordings.WaitFor(delegate { return presets.SelectedIndex == choice; }));
+            Close(workspace);
+        }
+
+        [Fact]
+        public void UpdateIsOfferedOnlyForANewerVersionNotIgnored()
+        {
+            // The program's own version, whatever process runs it.
+            Version current = typeof(VersionInfo).Assembly.GetName().Version;
+            string newer = new Version(current.Major + 1, 0, 0).ToString();
+            string versionFile = Recordings.TempName(".txt");
+            string url = new Uri(versionFile).AbsoluteUri;
+
+            File.WriteAllLines(versionFile, new string[] { newer, "http://www.vendor.example/download" });
+            Assert.True(VersionInfo.CheckForAvailableUpdate(url, ""));
+            Assert.Equal(newer, VersionInfo.LatestVersion);
+            Assert.Equal("http://www.vendor.example/download", VersionInfo.DownloadUrl);
+            Assert.False(VersionInfo.CheckForAvailableUpdate(url, newer));
+
+            File.WriteAllLines(versionFile, new string[] { current.ToString(), "http://www.vendor.example/download" });
+            Assert.False(VersionInfo.CheckForAvailableUpdate(url, ""));
+
+            File.Delete(versionFile);
+            Assert.False(VersionInfo.CheckForAvailableUpdate(url, ""));
+        }
+    }
+}
