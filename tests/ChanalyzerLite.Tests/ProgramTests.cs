@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Chanalyzer.Lite;
@@ -20,30 +19,9 @@ namespace ChanalyzerLite.Tests
     /// </summary>
     public class ProgramTests
     {
-        /// <summary>
-        /// Closes the message boxes the program shows, such as its warning that oui.txt is not
-        /// beside the test host's exe.
-        /// </summary>
-        private static Timer _dismissMessages;
-
         private static IWorkspace Start()
         {
-            if (null == _dismissMessages)
-            {
-                _dismissMessages = new Timer();
-                _dismissMessages.Interval = 200;
-                _dismissMessages.Tick += delegate
-                {
-                    foreach (Form open in new List<Form>(Application.OpenForms.Cast<Form>()))
-                    {
-                        if (open.Modal && open.GetType().Name.Contains("MessageBox"))
-                        {
-                            open.Close();
-                        }
-                    }
-                };
-                _dismissMessages.Start();
-            }
+            Dialogs.Watch();
             ResourceService.Initialize();
             Environment.SetEnvironmentVariable(DeviceManager.SweepFileVariable, Recordings.Sample("sample-sweeps.txt"));
             Assembly program = typeof(MainForm).Assembly;
@@ -175,6 +153,74 @@ namespace ChanalyzerLite.Tests
 
             File.Delete(versionFile);
             Assert.False(VersionInfo.CheckForAvailableUpdate(url, ""));
+        }
+
+        [Fact]
+        public void ThreeDimensionalViewCanBeSwitchedOffForTheNextRun()
+        {
+            IWorkspace workspace = Start();
+            Assert.Equal(2, workspace.Views.Count);
+            ToolStripMenuItem toggle = MenuItem((MainForm)workspace.Window, "disable3DToolStripMenuItem");
+            Assert.Equal("Disable 3-D", toggle.Text);
+            toggle.PerformClick();
+            Assert.Equal("Enable 3-D", toggle.Text);
+            Close(workspace);
+
+            workspace = Start();
+            Assert.Single(workspace.Views);
+            MenuItem((MainForm)workspace.Window, "disable3DToolStripMenuItem").PerformClick();
+            Close(workspace);
+        }
+
+        [Fact]
+        public void UnhandledErrorShowsTheDialogWithTheUsersChoices()
+        {
+            Dialogs.Watch();
+            UnhandledExceptionDlg dialog = new UnhandledExceptionDlg();
+            dialog.UserPrefText = "Disable 3-D";
+            List<SendExceptionClickEventArgs> reports = new List<SendExceptionClickEventArgs>();
+            List<SendExceptionClickEventArgs> sent = new List<SendExceptionClickEventArgs>();
+            dialog.OnShowErrorReportClick += delegate(object sender, SendExceptionClickEventArgs e) { reports.Add(e); };
+            dialog.OnSendExceptionClick += delegate(object sender, SendExceptionClickEventArgs e) { sent.Add(e); };
+
+            Timer answer = new Timer();
+            answer.Interval = 50;
+            answer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    CheckBox userPref = FindControl<CheckBox>(open, "Disable 3-D");
+                    if (open.Modal && null != userPref)
+                    {
+                        answer.Stop();
+                        userPref.Checked = true;
+                        FindControl<Button>(open, "Show Report").PerformClick();
+                        FindControl<Button>(open, "Don't Send").PerformClick();
+                        break;
+                    }
+                }
+            };
+            answer.Start();
+            // Shows the dialog and returns once it is closed.
+            Application.OnThreadException(new InvalidOperationException("boom"));
+            answer.Dispose();
+
+            Assert.Equal("boom", reports[0].UnhandledException.Message);
+            Assert.Single(sent);
+            Assert.False(sent[0].SendExceptionDetails);
+            Assert.True(sent[0].UserPrefChecked);
+        }
+
+        private static T FindControl<T>(Control parent, string text) where T : Control
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control is T && control.Text == text)
+                {
+                    return (T)control;
+                }
+            }
+            return null;
         }
     }
 }
