@@ -48,11 +48,7 @@ namespace Ralnovan.Core.IO
         {
             get
             {
-                Stream stream = _stream;
-                if (null == stream)
-                {
-                    throw new ObjectDisposedException("DataReader");
-                }
+                Stream stream = (Stream)Lock;
                 lock (stream)
                 {
                     return (int)((stream.Length - DataHeader.SizeInBytes) / SweepSize);

@@ -13,19 +13,6 @@ namespace ChanalyzerLite.Tests
     {
         public static readonly DateTime Start = new DateTime(2026, 1, 2, 3, 4, 5);
 
-        public static DataHeader Header(ushort samples)
-        {
-            DataHeader header = new DataHeader();
-            header.HardwareVersion = 4;
-            header.Frequency = 2400000;
-            header.Resolution = 950000;
-            header.Samples = samples;
-            header.AmpOffset = -134000;
-            header.AmpResolution = 500;
-            header.MaxRssi = 255;
-            return header;
-        }
-
         public static SweepData Sweep(int second, int samples, byte level)
         {
             byte[] data = new byte[samples];
@@ -43,14 +30,14 @@ namespace ChanalyzerLite.Tests
         public static DataWriter Create(DataFile file, ushort samples, int sweeps)
         {
             DataWriter writer = new DataWriter(file.CreateStream(false));
-            DataHeader header = Header(samples);
-            writer.Header.HardwareVersion = header.HardwareVersion;
-            writer.Header.Frequency = header.Frequency;
-            writer.Header.Resolution = header.Resolution;
-            writer.Header.Samples = header.Samples;
-            writer.Header.AmpOffset = header.AmpOffset;
-            writer.Header.AmpResolution = header.AmpResolution;
-            writer.Header.MaxRssi = header.MaxRssi;
+            DataHeader header = writer.Header;
+            header.HardwareVersion = 4;
+            header.Frequency = 2400000;
+            header.Resolution = 950000;
+            header.Samples = samples;
+            header.AmpOffset = -134000;
+            header.AmpResolution = 500;
+            header.MaxRssi = 255;
             writer.WriteHeader();
             for (int i = 0; i < sweeps; i++)
             {
