@@ -1,4 +1,5 @@
 using System;
+using Cohiba;
 using Ralnovan.Core.IO;
 using Ralnovan.Core.Utils;
 using RalnoVan.UI.Models;
@@ -63,6 +64,27 @@ namespace ChanalyzerLite.Tests
                 Assert.Equal(120, model.Max[3]);
                 Assert.Equal(0f, model.GetDensityOfPoint(3, 200));
                 Assert.Equal(1f, model.GetDensityOfPoint(3, 120));
+                window.Dispose();
+            }
+            file.Close();
+        }
+
+        [Fact]
+        public void MarkersOutsideTheBandAreSkippedOnBothSides()
+        {
+            DataFile file = new DataFile(Recordings.TempName(".wsr"), FileType.Device);
+            using (DataWriter writer = Recordings.Create(file, 10, 1))
+            {
+                DataWindow window = new DataWindow(file);
+                ApplicationModel model = new ApplicationModel(new StreamInfo(window.Header), window);
+                model.Markers = new MarkerCollection();
+                model.Markers.ToggleMarkerVisibility(2390f);
+                model.Markers.ToggleMarkerVisibility(2450f);
+                int changes = 0;
+                model.SpectrumModelChanged += delegate { changes++; };
+
+                model.OnHeadDataAdded(null, new DataWindowEventArgs(Sweep(0, 40, 3, 200)));
+                Assert.Equal(1, changes);
                 window.Dispose();
             }
             file.Close();

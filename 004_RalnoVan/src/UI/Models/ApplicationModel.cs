@@ -495,7 +495,7 @@ namespace RalnoVan.UI.Models
 					{
 						Marker marker = _markers[i];
 						int frequencyPoint = _info.MhzToFreqPt(marker.Frequency);
-						if (frequencyPoint < _width)
+						if (frequencyPoint >= 0 && frequencyPoint < _width)
 						{
 							marker.Current = _info.RssiToAmp(_current[frequencyPoint]);
 							marker.Average = _info.RssiToAmp(_average[frequencyPoint]);
