@@ -106,6 +106,26 @@ namespace ChanalyzerLite.Tests
         }
 
         [Fact]
+        public void ChoosingAViewAnotherPanelShowsSwapsThePanels()
+        {
+            SelectableViewPanel[] panels = (SelectableViewPanel[])Field(_dataView, "_panels");
+            IChanalyzerView top = panels[0].SelectedView, bottom = panels[2].SelectedView;
+            ToolStripDropDownButton topLabel = (ToolStripDropDownButton)Field(panels[0], "currentViewLabel");
+            foreach (ToolStripItem item in topLabel.DropDownItems)
+            {
+                if (item.Text == bottom.DisplayedName)
+                {
+                    item.PerformClick();
+                }
+            }
+
+            Assert.Same(bottom, panels[0].SelectedView);
+            Assert.Same(top, panels[2].SelectedView);
+            Assert.NotNull(panels[1].SelectedView);
+            Assert.Equal(top.DisplayedName, ((ToolStripDropDownButton)Field(panels[2], "currentViewLabel")).Text);
+        }
+
+        [Fact]
         public void ThreeDimensionalSurfaceRisesWithTheNewestSweep()
         {
             SpectrogramModel model = (SpectrogramModel)Field(_threeDView, "_model");

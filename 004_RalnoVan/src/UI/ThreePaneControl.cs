@@ -18,6 +18,7 @@ namespace RalnoVan.UI
     {
         private ViewCollection _views = new ViewCollection();
         private SelectableViewPanel[] _panels;
+        private IChanalyzerView[] _shownViews = new IChanalyzerView[3];
         private SplitContainer _outerSplit;
         private SplitContainer _innerSplit;
         private EditTool _activeTool = EditTool.NullTool;
@@ -29,6 +30,7 @@ namespace RalnoVan.UI
             foreach (SelectableViewPanel panel in _panels)
             {
                 panel.Views = _views;
+                panel.SelectedViewChanged += new EventHandler<SelectedViewEventArgs>(PanelViewChanged);
                 panel.SelectedView = new NullView();
                 panel.ViewPanelClosed += new EventHandler<EventArgs>(PanelClosed);
             }
@@ -105,6 +107,24 @@ namespace RalnoVan.UI
             if (null != panel && panel.SelectedView is NullView)
             {
                 panel.SelectedView = view;
+            }
+        }
+
+        /// <summary>
+        /// A view has one parent, so the panel that showed the chosen view takes the view the
+        /// choosing panel showed before: the two panels swap.
+        /// </summary>
+        private void PanelViewChanged(object sender, SelectedViewEventArgs e)
+        {
+            int chosen = Array.IndexOf(_panels, sender);
+            IChanalyzerView previous = _shownViews[chosen];
+            _shownViews[chosen] = e.View;
+            for (int i = 0; i < _panels.Length; i++)
+            {
+                if (i != chosen && _shownViews[i] == e.View && null != previous)
+                {
+                    _panels[i].SelectedView = previous;
+                }
             }
         }
 
