@@ -143,7 +143,7 @@ namespace ChanalyzerLite.Tests
         {
             ToolStripDropDownButton smoothing = FindSmoothingButton(_threeDView);
             smoothing.DropDownItems["highToolStripMenuItem"].PerformClick();
-            Assert.Equal("High", smoothing.Text);
+            Assert.Equal("Smoothing: High", smoothing.Text);
 
             using (ThreeDimensionalView next = new ThreeDimensionalView())
             {
@@ -151,7 +151,7 @@ namespace ChanalyzerLite.Tests
                 window.Initialize();
                 StreamInfo info = new StreamInfo(window.Header);
                 next.Initialize(window, info, new ApplicationModel(info, window));
-                Assert.Equal("High", FindSmoothingButton(next).Text);
+                Assert.Equal("Smoothing: High", FindSmoothingButton(next).Text);
                 next.Cleanup();
                 window.Dispose();
             }
