@@ -162,14 +162,16 @@ namespace Ralnovan.Core.IO
         /// <param name="target">The target.</param>
         public void CopyTo(string target)
         {
-            // A Recording file opens no stream of its own; the target is opened read/write below.
+            // A Recording file opens no stream of its own; the target is opened read/write below
+            // and emptied, so no bytes of an older, longer file remain after the copy.
             DataFile destination = new DataFile(target, FileType.Recording);
 
-            // Read the entire file in from this position
-            using (BinaryReader reader = new BinaryReader(CreateStream(4906, false)))
+            // Read the entire file in from this position; the source is only read.
+            using (BinaryReader reader = new BinaryReader(CreateStream(4906, false, true)))
             {
                 using (BinaryWriter writer = new BinaryWriter(destination.CreateStream(BufferSize, false)))
                 {
+                    writer.BaseStream.SetLength(0);
                     byte[] data = new byte[BufferSize];
                     int read = 0;
 
@@ -190,11 +192,15 @@ namespace Ralnovan.Core.IO
         /// </summary>
         public void Close()
         {
-            // The flag makes Close run at most once.
+            // The flag makes Close run at most once; a file that could not be opened has no
+            // stream to close.
             if (!_closed)
             {
                 _closed = true;
-                _stream.Close();
+                if (null != _stream)
+                {
+                    _stream.Close();
+                }
             }
         }
         #endregion

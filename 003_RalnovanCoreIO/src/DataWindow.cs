@@ -529,7 +529,7 @@ namespace Ralnovan.Core.IO
                 // Now try to move the head backwards
                 if (_head.MovePrev())
                 {
-                    OnHeadDataRemoved(removed, _head.Current);
+                    OnHeadDataRemoved(_head.Current, removed);
                     result = true;
                 }
             }

@@ -48,9 +48,10 @@ namespace Ralnovan.Core.IO
         public void WriteHeader()
         {
             // The header lives at offset 0, so it can be rewritten after data has been appended,
-            // but the stream must support seeking.
+            // but the stream must support seeking. Later sweeps are appended after the data.
             _outputStream.Seek(0, SeekOrigin.Begin);
             _header.SaveToStream(_outputStream);
+            _outputStream.Seek(0, SeekOrigin.End);
             _outputStream.Flush();
         }
 

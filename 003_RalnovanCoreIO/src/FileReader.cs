@@ -71,15 +71,18 @@ namespace Ralnovan.Core.IO
 
         /// <summary>
         /// Runs on a thread-pool thread every 200 ms, so SweepAdded listeners are called off the
-        /// caller's thread and may overlap if a handler runs longer than one interval. At the end
-        /// of the file MoveNext returns false and the timer keeps firing without raising events.
+        /// caller's thread; a call that overlaps a slow one waits for it. At the end of the file
+        /// MoveNext returns false and the timer keeps firing without raising events.
         /// </summary>
         private void readSweepFromFile(Object source, ElapsedEventArgs e)
         {
-            if (_headIterator.MoveNext())
+            lock (_updateTimer)
             {
-                _sweepsInView++;
-                OnSweepAdded(_headIterator.Current);
+                if (_headIterator.MoveNext())
+                {
+                    _sweepsInView++;
+                    OnSweepAdded(_headIterator.Current);
+                }
             }
         }
 
@@ -101,10 +104,11 @@ namespace Ralnovan.Core.IO
 
 
         /// <summary>
-        /// Disposes only the reader; the timer is left running.
+        /// Releases the timer, then the reader.
         /// </summary>
         public void Dispose()
         {
+            _updateTimer.Dispose();
             if (_reader != null)
             {
                 _reader.Dispose();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Ralnovan.Core.IO;
 using Xunit;
 
@@ -27,7 +28,9 @@ namespace ChanalyzerLite.Tests
                 Assert.True(iterator.MovePrev());
                 Assert.Equal(1, iterator.Position);
 
-                // A file still being written grows under the reader.
+                // A file still being written grows under the reader, also after its header is
+                // written again.
+                writer.WriteHeader();
                 writer.WriteData(Recordings.Sweep(3, 10, 23));
                 Assert.Equal(4, reader.SweepCount);
                 Assert.True(iterator.MoveNext() && iterator.MoveNext());
@@ -40,6 +43,16 @@ namespace ChanalyzerLite.Tests
                 Assert.Equal(3, seen.Count);
                 Assert.Equal(Recordings.Sweep(1, 10, 21).Data, seen[1].Data);
                 window.Dispose();
+
+                // A copy over a longer file keeps none of its bytes; a missing file is not copied.
+                string copy = Recordings.TempName(".wsr");
+                File.WriteAllBytes(copy, new byte[4096]);
+                file.CopyTo(copy);
+                Assert.Equal(new FileInfo(file.FullName).Length, new FileInfo(copy).Length);
+                string missing = Recordings.TempName(".wsr");
+                Assert.Throws<FileNotFoundException>(delegate { new DataFile(missing, FileType.Recording).CopyTo(copy); });
+                Assert.False(File.Exists(missing));
+                File.Delete(copy);
             }
             file.Close();
         }
@@ -82,6 +95,14 @@ namespace ChanalyzerLite.Tests
                 }
                 Assert.Equal(Recordings.Start, removed[0]);
                 Assert.Equal(Recordings.Start.AddSeconds(2), removed[2]);
+
+                // Moving back steps the head off the newest sweep onto the one before it.
+                DataWindowEventArgs headRemoved = null;
+                window.HeadDataRemoved += delegate(object s, DataWindowEventArgs e) { headRemoved = e; };
+                window.Move(TimeSpan.FromSeconds(-1));
+                Assert.True(Recordings.WaitFor(delegate { return null != headRemoved; }));
+                Assert.Equal(Recordings.Start.AddSeconds(5), headRemoved.RemovedSweep.Timestamp);
+                Assert.Equal(Recordings.Start.AddSeconds(4), headRemoved.CurrentSweep.Timestamp);
                 window.Dispose();
             }
             file.Close();
