@@ -46,7 +46,8 @@ namespace RalnoVan.Utils
         private PropertyDescriptor _sortProperty;
         private ListSortDirection _sortDirection;
         /// <summary>
-        /// Sort by the given property in the given direction, with Index as the secondary key
+        /// Sort by the given property in the given direction, with Index as the secondary key; a
+        /// Reset notice tells bound controls to reread the new order.
         /// </summary>
         public void ApplySort(PropertyDescriptor property, ListSortDirection direction)
         {
@@ -66,6 +67,7 @@ namespace RalnoVan.Utils
                     _list.Reverse();
                 }
             }
+            OnListChange(ListChangedType.Reset, 0);
         }
 
         public int Find(PropertyDescriptor property, object key)
@@ -123,14 +125,17 @@ namespace RalnoVan.Utils
             lock (this)
             {
                 _list.Add((T)value);
-                result = _list.Count - 1;
-                // Re-sorting here means the item may no longer sit at the returned index; the
-                // ItemAdded notice still reports the append position.
+                // Re-sorting may move the item, so its index is read after the sort; the sort's
+                // Reset notice then stands for the ItemAdded one.
                 CheckSort();
+                result = _list.IndexOf((T)value);
             }
             // The notice is raised outside the lock, so handlers marshalled to the interface
             // thread can read the list without blocking on this thread.
-            OnListChange(ListChangedType.ItemAdded, result);
+            if (!IsSorted)
+            {
+                OnListChange(ListChangedType.ItemAdded, result);
+            }
             return result;
         }
 
@@ -165,13 +170,16 @@ namespace RalnoVan.Utils
         {
             lock (this)
             {
-                // Inserting at Count (an append) fails this assertion in debug builds even though
-                // List<T> accepts it.
-                Debug.Assert(index >= 0 && index < _list.Count);
+                // Inserting at Count is an append.
+                Debug.Assert(index >= 0 && index <= _list.Count);
                 _list.Insert(index, (T)value);
+                // A sort moves the item and its Reset notice stands for the ItemAdded one.
                 CheckSort();
             }
-            OnListChange(ListChangedType.ItemAdded, index);
+            if (!IsSorted)
+            {
+                OnListChange(ListChangedType.ItemAdded, index);
+            }
         }
 
         public bool IsFixedSize
@@ -186,12 +194,15 @@ namespace RalnoVan.Utils
 
         public void Remove(object value)
         {
-            // IndexOf and RemoveAt take the lock separately, so another thread may change the list
+            // IndexOf and RemoveAt run under one lock, so no other thread changes the list
             // between the two calls.
-            int index = IndexOf(value);
-            if (index >= 0)
+            lock (this)
             {
-                RemoveAt(index);
+                int index = IndexOf(value);
+                if (index >= 0)
+                {
+                    RemoveAt(index);
+                }
             }
         }
 
@@ -220,9 +231,10 @@ namespace RalnoVan.Utils
                 {
                     Debug.Assert(index >= 0 && index < _list.Count);
                     _list[index] = (T)value;
-                    // Assigning an item can move it when a sort is active, so the index in the
-                    // ItemChanged notice may refer to a different item afterwards.
+                    // Assigning an item can move it when a sort is active, so the ItemChanged
+                    // notice names its index after the sort.
                     CheckSort();
+                    index = _list.IndexOf((T)value);
                 }
                 OnListChange(ListChangedType.ItemChanged, index);
             }
@@ -232,8 +244,8 @@ namespace RalnoVan.Utils
         {
             lock (this)
             {
-                // The array must really be a T[]; any other array type makes this cast throw.
-                _list.CopyTo((T[])array, index);
+                // Any array whose element type can hold a T, object[] among them, is accepted.
+                ((ICollection)_list).CopyTo(array, index);
             }
         }
 
@@ -264,9 +276,14 @@ namespace RalnoVan.Utils
 
         public IEnumerator GetEnumerator()
         {
-            // Enumeration reads the live list without the lock, so a change from another thread
-            // during a foreach makes List<T> throw.
-            foreach (T item in _list)
+            // Enumeration reads a copy taken under the lock, so a change from another thread
+            // during a foreach does not disturb it.
+            List<T> items;
+            lock (this)
+            {
+                items = new List<T>(_list);
+            }
+            foreach (T item in items)
                 yield return item;
         }
 
