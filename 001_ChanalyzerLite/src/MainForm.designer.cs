@@ -212,8 +212,7 @@ namespace Chanalyzer.Lite
             // 
             // helpProvider
             // 
-            this.helpProvider.HelpNamespace = "C:\\Documents and Settings\\devuser\\My Documents\\RalnoVan\\Development\\Chanalyzer Lite" +
-                "\\Chanalyzer.Lite\\docs\\Chanalyzer.chm";
+            this.helpProvider.HelpNamespace = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Chanalyzer.chm");
             // 
             // toolbar
             // 

@@ -80,8 +80,8 @@ namespace Chanalyzer.Lite
             {
                 try
                 {
-                    // The report is built and copied on a separate thread; the catch below only
-                    // covers creating and starting it, not failures inside the thread body.
+                    // The report is built and copied on a separate thread; a failure to copy inside
+                    // it is caught there, since the catch below only covers starting the thread.
                     Thread thread = new Thread(delegate()
                         {
                             string errorDlgMsg = ResourceService.GetString("ErrorDescriptionMessage");
@@ -92,7 +92,13 @@ namespace Chanalyzer.Lite
                             errorDlgMsg += "[Platform]\r\n" + Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE") + "\r\n\r\n";
                             errorDlgMsg += "[StackTrace]\r\n" + ar.UnhandledException + "\r\n\r\n";
                             // There seems to be an intermittent bug that Clipboard operations may fail often when ran on the UI thread 
-                            Clipboard.SetText(errorDlgMsg);
+                            try
+                            {
+                                Clipboard.SetText(errorDlgMsg);
+                            }
+                            catch (Exception)
+                            {
+                            }
                         });
                     // Clipboard calls require an STA thread; a thread left at the default MTA
                     // state would make SetText throw.

@@ -134,6 +134,16 @@ namespace ChanalyzerLite.Tests
         }
 
         [Fact]
+        public void HelpIsSoughtBesideTheProgram()
+        {
+            IWorkspace workspace = Start();
+            HelpProvider help = (HelpProvider)typeof(MainForm).GetField("helpProvider", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(workspace.Window);
+            Assert.Equal(Application.StartupPath, Path.GetDirectoryName(help.HelpNamespace));
+            Close(workspace);
+        }
+
+        [Fact]
         public void UpdateIsOfferedOnlyForANewerVersionNotIgnored()
         {
             // The program's own version, whatever process runs it.
