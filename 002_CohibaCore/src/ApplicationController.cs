@@ -151,6 +151,8 @@ namespace Cohiba.Core
         /// <param name="config">The new config to use.</param>
         public void ConfigureHardware(PresetConfig config)
         {
+            // Under the device lock, so an unplugged device cannot be dropped half way through.
+            lock (_lockOjbect)
             if (!(null == _device))
             {
                 _currentConfig = config;

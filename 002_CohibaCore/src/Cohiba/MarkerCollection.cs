@@ -232,8 +232,8 @@ namespace Cohiba
                     _colorIndex++;
                     _colorIndex %= _colors.Length;
                     _markers.Add(marker);
-                    // Edits to the marker are passed on as collection changes; Remove does not
-                    // detach this handler.
+                    // Edits to the marker are passed on as collection changes until Remove
+                    // detaches this handler.
                     marker.MarkerChanged +=MarkerChanged;
                     ret = true;                    
                     OnMarkerCollectionChanged(marker);
@@ -247,6 +247,7 @@ namespace Cohiba
             lock (this)
             {
                 _markers.Remove(marker);
+                marker.MarkerChanged -= MarkerChanged;
             }
             // Raised even when the marker was not in the list, and outside the lock, unlike the
             // event from Add.
