@@ -1,7 +1,9 @@
 using System;
+using System.Drawing;
 using Cohiba;
 using Ralnovan.Core.IO;
 using Ralnovan.Core.Utils;
+using RalnoVan.UI;
 using RalnoVan.UI.Models;
 using RalnoVan.Utils;
 using Xunit;
@@ -67,6 +69,43 @@ namespace ChanalyzerLite.Tests
                 window.Dispose();
             }
             file.Close();
+        }
+
+        [Fact]
+        public void ResetRebuildsTheWaterfallWithoutTheOldLines()
+        {
+            DataFile file = new DataFile(Recordings.TempName(".wsr"), FileType.Device);
+            using (DataWriter writer = Recordings.Create(file, 10, 4))
+            {
+                DataWindow window = new DataWindow(file);
+                window.Initialize();
+                window.Move(TimeSpan.FromSeconds(3));
+                ApplicationModel model = new ApplicationModel(new StreamInfo(window.Header), window);
+                DataPlayer player = new DataPlayer(window, model);
+                player.Start();
+                int lines = model.CurrentLinesInSpectralModel;
+                Assert.True(lines > 0);
+                // A restart resets the model and feeds it the window again.
+                player.Stop();
+                player.Start();
+                Assert.Equal(lines, model.CurrentLinesInSpectralModel);
+                player.Dispose();
+                window.Dispose();
+            }
+            file.Close();
+        }
+
+        [Fact]
+        public void DensityColoursSpanTheWholeScale()
+        {
+            TopoColorMap map = new TopoColorMap(2, 6);
+            float[,] densities = new float[2, 6];
+            densities[0, 4] = 0.25f;
+            densities[1, 4] = 0.09f;
+            map.TranslateModel(densities, false, 0, 5);
+            Assert.Equal(ColorCalculator.GetColorUsingAlgorithm(1f, 0f, 1f), map.Map[0, 4]);
+            Assert.Equal(ColorCalculator.GetColorUsingAlgorithm(0.6f, 0f, 1f), map.Map[1, 4]);
+            Assert.Equal(Color.Black, map.Map[1, 5]);
         }
 
         [Fact]

@@ -1,9 +1,11 @@
 using System;
+using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
 using Cohiba;
 using Cohiba.Core.UI;
 using Cohiba.Core.Workspace;
+using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 using Ralnovan.Core.Gfx;
 using Ralnovan.Core.IO;
@@ -100,6 +102,21 @@ namespace ChanalyzerLite.Tests
             Assert.Equal(DisplayContext.Zigbee, _threeDView.DisplayContext);
         }
 
+        [Fact]
+        public void ViewsCanBeReplacedWhileEnumerated()
+        {
+            ViewCollection views = new ViewCollection();
+            foreach (IChanalyzerView view in _dataView.Views)
+            {
+                views.Add(view);
+            }
+            foreach (IChanalyzerView view in views)
+            {
+                views.Add(view);
+            }
+            Assert.Equal(3, views.Count);
+        }
+
         private static object Field(object target, string name)
         {
             return target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
@@ -130,12 +147,62 @@ namespace ChanalyzerLite.Tests
         {
             SpectrogramModel model = (SpectrogramModel)Field(_threeDView, "_model");
             Grid grid = (Grid)Field(model, "_grid");
-            int newest = (grid.Rows - 2) * grid.Columns;
+            int newest = (grid.Rows - 1) * grid.Columns;
             Assert.True(Recordings.WaitFor(delegate
             {
                 CustomVertex.PositionNormalColored[] vertices = grid.Vertices;
                 return vertices[newest + 40].Y > vertices[newest + 5].Y + 10;
             }));
+        }
+
+        [Fact]
+        public void ThreeDimensionalViewTakesTheNextFile()
+        {
+            // The next preset's file: 2400-2500 MHz, a whole number of 10 MHz label steps.
+            DataFile file = new DataFile(Recordings.TempName(".wsr"), FileType.Device);
+            using (DataWriter writer = Recordings.Create(file, 100, 1))
+            {
+                writer.Header.Resolution = 1000000;
+                writer.WriteHeader();
+                DataWindow window = new DataWindow(file);
+                window.Initialize();
+                StreamInfo info = new StreamInfo(window.Header);
+                _threeDView.Initialize(window, info, new ApplicationModel(info, window));
+
+                // One wheel step zooms once.
+                SceneView scene = (SceneView)Field(_threeDView, "sceneView");
+                Camera camera = ((RendererBase)scene.Renderer).Camera;
+                Vector3 target = (Vector3)Field(camera, "_target");
+                float distance = (camera.Position - target).Length();
+                typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(scene, new object[] { new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120) });
+                Assert.Equal(distance / 1.05f, (camera.Position - target).Length(), 3);
+                _threeDView.Cleanup();
+                window.Dispose();
+            }
+            file.Close();
+        }
+
+        [Fact]
+        public void NodeTurnsInPlaceAtItsPosition()
+        {
+            SpectrogramModel model = (SpectrogramModel)Field(_threeDView, "_model");
+            model.Position = new Vector3(1, 2, 3);
+            model.Rotation = Quaternion.RotationAxis(new Vector3(0, 1, 0), 1f);
+            Matrix transform = model.Transform;
+            Assert.Equal(1f, transform.M41, 3);
+            Assert.Equal(2f, transform.M42, 3);
+            Assert.Equal(3f, transform.M43, 3);
+        }
+
+        [Fact]
+        public void ColorScaleShowsItsDeclaredDefaultLabel()
+        {
+            // The designer writes no Label equal to the declared default.
+            ColorScale scale = new ColorScale();
+            DefaultValueAttribute declared = (DefaultValueAttribute)TypeDescriptor.GetProperties(scale)["Label"].Attributes[typeof(DefaultValueAttribute)];
+            Assert.Equal(declared.Value, scale.Label);
+            scale.Dispose();
         }
 
         [Fact]

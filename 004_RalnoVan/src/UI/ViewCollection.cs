@@ -27,7 +27,8 @@ namespace RalnoVan.UI
 
         public IEnumerator<IChanalyzerView> GetEnumerator()
         {
-            lock (this) { return _viewList.GetEnumerator(); }
+            // A copy taken under the lock, so an Add or Remove elsewhere cannot break the enumeration.
+            lock (this) { return new List<IChanalyzerView>(_viewList).GetEnumerator(); }
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()

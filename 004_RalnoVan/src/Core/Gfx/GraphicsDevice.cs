@@ -65,10 +65,14 @@ namespace Ralnovan.Core.Gfx
 
 			// detect hardware transform and lighting
 			bool okToUseDevice = false;
+			int adapter = 0;
 			foreach (AdapterInformation ai in Manager.Adapters)
 			{
-	  				if (Manager.GetDeviceCaps(ai.Adapter, DeviceType.Hardware).DeviceCaps.SupportsHardwareTransformAndLight)
-	   				okToUseDevice = true;
+	  				if (!okToUseDevice && Manager.GetDeviceCaps(ai.Adapter, DeviceType.Hardware).DeviceCaps.SupportsHardwareTransformAndLight)
+	  				{
+	   					okToUseDevice = true;
+	   					adapter = ai.Adapter;
+	  				}
 			}
 
 			// FpuPreserve stops Direct3D from switching the FPU to single precision, which would
@@ -77,7 +81,7 @@ namespace Ralnovan.Core.Gfx
 			{				
 				// create device
 				_device = new Device(
-					0, 
+					adapter, 
 					DeviceType.Hardware,
 					_control,
 					CreateFlags.SoftwareVertexProcessing | CreateFlags.FpuPreserve,
@@ -208,6 +212,7 @@ namespace Ralnovan.Core.Gfx
 		{
 			if (null != _device)
 			{
+				_control.Resize -= new EventHandler(Control_Resize);
 				_device.Dispose();
 			}
 		}

@@ -93,9 +93,8 @@ namespace Ralnovan.Core.Gfx
 				if (_localTransformDirty)
 				{
 					// DirectX multiplies row vectors, so scaling is applied first, then
-					// translation, then rotation; the rotation therefore also turns the position
-					// about the parent origin.
-					_localTransform = Matrix.Scaling(_scaling) * Matrix.Translation(_position) * Matrix.RotationQuaternion(_rotation);
+					// rotation, then translation; the node turns in place at its position.
+					_localTransform = Matrix.Scaling(_scaling) * Matrix.RotationQuaternion(_rotation) * Matrix.Translation(_position);
 
 					_localTransformDirty = false;
 				}

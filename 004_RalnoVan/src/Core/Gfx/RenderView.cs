@@ -17,8 +17,8 @@ namespace Ralnovan.Core.Gfx {
     ///   use a delegate to the <see cref="Render"/> event.
     /// </para>
     /// <para>
-    ///   __WARNING__: Once the control has been shown, it will continually be
-    ///   rendering, so if the <c>Render</c> event handler contains time consuming
+    ///   __WARNING__: Once the control has been shown, it renders on each repaint
+    ///   (SceneView asks for one on idle), so if the <c>Render</c> event handler contains time consuming
     ///   operations, the control is likely to freeze up or slow down drastically.
     /// </para>
     /// <example>

@@ -50,6 +50,11 @@ namespace Ralnovan.Core.Gfx
             {
                 components.Dispose();
             }
+            // Application.Idle is static and would keep a disposed view alive.
+            if(disposing)
+            {
+                UnregisterHandlers();
+            }
 
             base.Dispose(disposing);
         }
@@ -82,8 +87,8 @@ namespace Ralnovan.Core.Gfx
         }
 
         /// <summary>
-        /// Called from each non-null Renderer assignment, so setting a second renderer without
-        /// clearing first subscribes every handler again.
+        /// Called from each non-null Renderer assignment, after the handlers of an earlier
+        /// renderer are detached, so each handler is subscribed once.
         /// </summary>
         private void RegisterHandlers()
         {
@@ -92,7 +97,7 @@ namespace Ralnovan.Core.Gfx
             this.MouseMove += new MouseEventHandler(SceneView_MouseMove);
             this.MouseWheel += new MouseEventHandler(SceneView_MouseWheel);
             // Application.Idle is static and holds this control alive until unsubscribed; clearing
-            // Renderer to null detaches it.
+            // Renderer to null or disposing the view detaches it.
             Application.Idle += new EventHandler(Application_Idle);
             this.KeyDown += new KeyEventHandler(SceneView_KeyDown);
             this.KeyUp += new KeyEventHandler(SceneView_KeyUp);
@@ -231,6 +236,7 @@ namespace Ralnovan.Core.Gfx
 				
 				if(_renderer != null)
 				{
+					UnregisterHandlers();
 					RegisterHandlers();
 					// Pushes the stored wireframe flag so a renderer set later matches the current
 					// WireFrame value.

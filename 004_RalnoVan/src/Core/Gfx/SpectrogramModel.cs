@@ -165,9 +165,9 @@ namespace Ralnovan.Core.Gfx
             float zIncrement = ztotal / (float)zsize;
 
             // Four vertices per step in each of the three loops plus 4 for the far edge: (4 *
-            // (ceil(xSteps)+1)) covers the x loop and its extra 4 slots. The size must match the
+            // (floor(xSteps)+2)) covers the x loop and its extra 4 slots. The size must match the
             // loops or indexing runs past the end.
-            int total = ((4 * ((int)Math.Ceiling(xSteps) + 1)) + ((zsize + 1) * 4) + ((ysize + 1) * 4));
+            int total = ((4 * ((int)Math.Floor(xSteps) + 2)) + ((zsize + 1) * 4) + ((ysize + 1) * 4));
             Microsoft.DirectX.Direct3D.CustomVertex.PositionColored[] lineVertices = new Microsoft.DirectX.Direct3D.CustomVertex.PositionColored[total];
             int iIndex = 0;
 
@@ -435,8 +435,7 @@ namespace Ralnovan.Core.Gfx
             // add raw data to bottom row
             for (int col = 0; col < _grid.Columns; col++)
             {
-                // The new sweep goes into the second-to-last row, not the last one.
-                _rawData[_grid.Rows - 2, col] = sweep[col];
+                _rawData[_grid.Rows - 1, col] = sweep[col];
             }
 
             // The rows inside the smoothing window of the new data are the only ones that need

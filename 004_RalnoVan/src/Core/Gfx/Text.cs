@@ -34,6 +34,7 @@ namespace Ralnovan.Core.Gfx
 			System.Drawing.Font font = new System.Drawing.Font("Microsoft Sans Serif", 20f, FontStyle.Regular, GraphicsUnit.World);
 			
 			_mesh = Mesh.TextFromFont(_device.Device, font, _text, 0.01f, 0.01f);
+			font.Dispose();
 		}
 
 		/// <summary>

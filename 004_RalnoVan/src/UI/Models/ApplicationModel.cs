@@ -187,6 +187,7 @@ namespace RalnoVan.UI.Models
 				_rawDensityMap = new int[_width, _height];
 
 				_sweeps.Clear();
+				_spectralLines.Clear();
 
 				OnWaterfallModelReset();
 			}
@@ -216,9 +217,8 @@ namespace RalnoVan.UI.Models
 			if (_spectralLineTimeSpan < _minSpectralLineSize)
 			{
 				_spectralLineTimeSpan = _minSpectralLineSize;
-				// The integer division truncates before Ceiling, so a partial last line is not
-				// counted.
-				_numLinesInSpectralModel = (int)Math.Ceiling((double)(TimeSpan.Ticks / _spectralLineTimeSpan.Ticks));
+				// A partial last line counts as a line.
+				_numLinesInSpectralModel = (int)Math.Ceiling((double)TimeSpan.Ticks / _spectralLineTimeSpan.Ticks);
 			}
 			else
 			{

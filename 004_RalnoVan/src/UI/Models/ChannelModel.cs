@@ -33,6 +33,10 @@ namespace RalnoVan.UI.Models
 			{
 				if (null != value)
 				{
+					if (null != _model)
+					{
+						Deinitialize();
+					}
 					_model = value;
 					Initialize();
 				}

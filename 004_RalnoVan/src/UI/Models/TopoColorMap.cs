@@ -88,11 +88,11 @@ namespace RalnoVan.UI.Models
             {
                 for (int x = 0; x < _width; x++)
                 {
-                    // Positive densities go through a square root, so 0.04 becomes 0.2. Zero or
-                    // negative densities are drawn black.
+                    // Positive densities go through a square root, so 0.04 becomes 0.2, and so does
+                    // the top of the scale. Zero or negative densities are drawn black.
                     if (model[x,y] > 0)
                     {
-                        _map[x, y] = ColorCalculator.GetColorUsingAlgorithm((float)Math.Sqrt(model[x, y]), 0, maxDensity);
+                        _map[x, y] = ColorCalculator.GetColorUsingAlgorithm((float)Math.Sqrt(model[x, y]), 0, (float)Math.Sqrt(maxDensity));
                     }
                     else
                     {

@@ -127,8 +127,7 @@ namespace RalnoVan.UI.Views
 
         private void LoadSettings()
         {
-            // The legend is always switched on at construction.
-            DisplayLegend = true;
+            DisplayLegend = Settings.Default.ChannelBarGraphDisplayLegend;
         }
 
         #endregion

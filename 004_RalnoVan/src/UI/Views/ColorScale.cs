@@ -10,7 +10,7 @@ namespace RalnoVan.UI.Views
     {
         #region Private Fields
 
-        private string _labelText;
+        private string _labelText = "Frequency Amplitude (dBm)";
         private Font _labelFont;
 
         #endregion Private Fields
@@ -247,7 +247,7 @@ namespace RalnoVan.UI.Views
             Graphics c = this.CreateGraphics();
 
             // Find dimensions of label
-            SizeF size = c.MeasureString(_labelText, this.Font);
+            SizeF size = c.MeasureString(_labelText, _labelFont);
 
             // Make rotation point just left and middle of typeface
             PointF point = new PointF((float)(_margin - 4), this.Height / 2f);
@@ -258,6 +258,7 @@ namespace RalnoVan.UI.Views
             // to top, centred on the control's height.
             t.RotateAt(-90, point);
             c.Transform = t;
+            t.Dispose();
 
             // Create string format for center-aligned drawing of text
             StringFormat sf = new StringFormat();
@@ -270,10 +271,11 @@ namespace RalnoVan.UI.Views
             SolidBrush brush = new SolidBrush(this.ForeColor);
 
             // draw the text centered at _point vertical rotation, and reset graphics back
-            c.DrawString(_labelText, this.Font, brush, point, sf);
+            c.DrawString(_labelText, _labelFont, brush, point, sf);
             // Cleanup graphics context
             c.Dispose();
             brush.Dispose();
+            sf.Dispose();
         }
     }
 }

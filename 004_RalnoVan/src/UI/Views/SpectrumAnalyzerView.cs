@@ -260,6 +260,7 @@ namespace RalnoVan.UI.Views
             set
             {
                 _gridColor = value;
+                DrawGrid();
                 Invalidate();
             }
         }
@@ -409,8 +410,10 @@ namespace RalnoVan.UI.Views
             {
                 // The caller owns the returned bitmap and must dispose it.
                 Bitmap image = new Bitmap(Width, Height);
-                Graphics g = Graphics.FromImage(image);
-                Draw(g);
+                using (Graphics g = Graphics.FromImage(image))
+                {
+                    Draw(g);
+                }
                 return image;
             }
         }
@@ -547,6 +550,9 @@ namespace RalnoVan.UI.Views
                     amplitude += amplitudeIncrement;
                 }
             }
+            gridPen.Dispose();
+            brush.Dispose();
+            xform.Dispose();
         }
 
         protected virtual void DrawXAxis(Graphics g)
@@ -587,7 +593,7 @@ namespace RalnoVan.UI.Views
                         int mhz = (int)(_info.MinFrequencyMhz - (_info.MinFrequencyMhz % mhzIncrement) + mhzIncrement);
                         // A label closer than half a step to the left edge is skipped; e.g. min
                         // 2448, step 5 gives 2450, only 2 MHz in, so 2455 is used.
-                        if (mhz - _info.MinFrequencyMhz < mhzIncrement / 2)
+                        if (mhz - _info.MinFrequencyMhz < mhzIncrement / 2f)
                         {
                             mhz += mhzIncrement;
                         }
@@ -596,7 +602,7 @@ namespace RalnoVan.UI.Views
                         using (Pen gridpen = new Pen(_gridColor))
                         {
                             // Likewise stops half a step short of the right edge.
-                            while (index <= _info.MaxFrequencyMhz - (mhzIncrement / 2))
+                            while (index <= _info.MaxFrequencyMhz - (mhzIncrement / 2f))
                             {
                                 x = Margin.Left + (index - _info.MinFrequencyMhz) * PixelsPerMHz;
                                 y = Height - Margin.Bottom + 5;
@@ -749,6 +755,7 @@ namespace RalnoVan.UI.Views
                 }
             }
             g.ResetClip();
+            pen.Dispose();
         }
 
         #endregion
