@@ -234,7 +234,10 @@ namespace RalnoVan.Utils
                     // Assigning an item can move it when a sort is active, so the ItemChanged
                     // notice names its index after the sort.
                     CheckSort();
-                    index = _list.IndexOf((T)value);
+                    if (IsSorted)
+                    {
+                        index = _list.IndexOf((T)value);
+                    }
                 }
                 OnListChange(ListChangedType.ItemChanged, index);
             }

@@ -10,7 +10,12 @@ namespace RalnoVan.UI.Views
     {
         #region Private Fields
 
-        private string _labelText = "Frequency Amplitude (dBm)";
+        /// <summary>
+        /// The caption a new scale shows, and the one the designer leaves out.
+        /// </summary>
+        private const string DefaultLabel = "Frequency Amplitude (dBm)";
+
+        private string _labelText = DefaultLabel;
         private Font _labelFont;
 
         #endregion Private Fields
@@ -93,7 +98,7 @@ namespace RalnoVan.UI.Views
 
         [Browsable(true)]
         [Description("Specifies the color scale label text.")]
-        [DefaultValue("Frequency Amplitude (dBm)")]
+        [DefaultValue(DefaultLabel)]
         public String Label
         {
             get { return _labelText; }
