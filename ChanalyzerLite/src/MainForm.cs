@@ -334,8 +334,8 @@ namespace Chanalyzer.Lite
                         }
                         break;
                     case DialogResult.Cancel:
-                        // Any other dialog result leaves NextUpdateCheck unchanged, so the next
-                        // startup asks again.
+                        // Only this choice moves NextUpdateCheck on; after the others the next
+                        // startup checks again.
                         Settings.Default.NextUpdateCheck = DateTime.Now + VersionInfo.TimeBetweenReminders;
                         break;
                     case DialogResult.Ignore:

@@ -176,7 +176,7 @@ namespace Chanalyzer.Lite
             IMenuBuilder menuBuilder = new MenuBuilder(commandFactory, workspace);
 
             MainForm mainform = new MainForm(workspace, menuBuilder);
-            workspace.Window = mainform as IWorkspaceWindow;
+            workspace.Window = mainform;
             workspace.Title = "Chanalyzer Lite";
 
             INetworkScanner scanner = new NetworkScanner(new WirelessAdapterProvider());
@@ -189,15 +189,15 @@ namespace Chanalyzer.Lite
             mainform.NetworkToolbar.DataProvider = dataProvider;
             
             workspace.OpenView(dataView);
-            // Set after OpenView so the data view stays permanently docked.
+            // The user cannot close the data view.
             dataView.AllowClose = false;
 
             NetworkGraphController networkGraph = new NetworkGraphController(dataProvider);
-            workspace.NetworkGraph = networkGraph as Cohiba.Core.Components.INetworkGraph;
+            workspace.NetworkGraph = networkGraph;
 
             ChannelModel channelModel = new ChannelModel(workspace.Window as Control);
-            ChannelGraphController cgc = new ChannelGraphController(channelModel);
-            workspace.ChannelGraph = cgc as Cohiba.Core.Components.IChannelGraph;
+            ChannelGraphController channelGraph = new ChannelGraphController(channelModel);
+            workspace.ChannelGraph = channelGraph;
 
             ThreeDimensionalView tdView = null;
 			// Checked once at startup; a 3D creation failure disables it for later runs, and
@@ -223,10 +223,10 @@ namespace Chanalyzer.Lite
             workspace.ResetActiveView();
 
             SABuilder sab = new SABuilder(dataView, tdView, workspace, networkGraph,
-                                          cgc, markerCollection);
+                                          channelGraph, markerCollection);
             workspace.ChannelSource = sab.ChannelSource;
 
-            appController.FileHandler = sab as IFileHandler;
+            appController.FileHandler = sab;
             // Started last, once FileHandler and every data source are attached.
             appController.Start();
 
