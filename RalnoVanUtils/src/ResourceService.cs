@@ -21,10 +21,8 @@ namespace RalnoVan.Utils
             // build a ResourceManager; the last one stored is kept.
             if (!IsInitialized)
             {
-                Assembly assem = Assembly.GetExecutingAssembly();
-                string[] names = assem.GetManifestResourceNames();
-                // Until Initialize has run, _resourceManager is null and both GetString and
-                // GetBitmap fail on first use.
+                // Until Initialize has run, _resourceManager is null: GetString then returns the
+                // key and GetBitmap throws.
                 _resourceManager = new ResourceManager("RalnoVan.Utils.Properties.Resources", Assembly.GetExecutingAssembly());
                 _initialized = true;
             }
@@ -70,8 +68,7 @@ namespace RalnoVan.Utils
         /// </summary>
         public static Bitmap GetBitmap(string name)
         {
-            Bitmap result = _resourceManager.GetObject(name) as Bitmap;
-            return result;
+            return _resourceManager.GetObject(name) as Bitmap;
         }
     }
 }
