@@ -39,7 +39,7 @@ namespace Cohiba.Core
         /// Guards swaps of the current device and its data handler between device events and
         /// reconfiguration.
         /// </summary>
-        private object _lockOjbect = new object();
+        private object _lockObject = new object();
 
         #endregion
 
@@ -152,7 +152,7 @@ namespace Cohiba.Core
         public void ConfigureHardware(PresetConfig config)
         {
             // Under the device lock, so an unplugged device cannot be dropped half way through.
-            lock (_lockOjbect)
+            lock (_lockObject)
             if (!(null == _device))
             {
                 _currentConfig = config;
@@ -218,14 +218,14 @@ namespace Cohiba.Core
         {
             if(null == _device)
             {
-                lock(_lockOjbect)
+                lock(_lockObject)
                 {
                     _device = e.Device;
                     FilterDeviceConfigs(_device);
                     SetConfigToLastUsedConfig();
                     // Fetching the handler here creates it for the new device; the returned value
                     // itself is not kept.
-                    IDataHandler handler = _handlerProvider.GetHandler(_device);
+                    _handlerProvider.GetHandler(_device);
                 }
                 _workspace.Title = _device.Description + " - " + ResourceService.GetString("ChanalyzerLite");
             }
@@ -242,7 +242,7 @@ namespace Cohiba.Core
                 Device dev = _deviceManager.FindDevice(_device.Id);
                 if(null == dev)
                 {
-                    lock(_lockOjbect)
+                    lock(_lockObject)
                     {
                         _device = null;
                     }
@@ -275,7 +275,7 @@ namespace Cohiba.Core
         /// </summary>
         private void RebuildDevice()
         {
-            lock(_lockOjbect)
+            lock(_lockObject)
             {
                 _device.Close();
                 IDataHandler oldHandler = _handlerProvider.GetHandler(_device);

@@ -9,7 +9,7 @@ namespace Cohiba.Core
     public class DefaultCommandFactory : ICommandFactory
     {
         /// <summary>
-        /// Maps a command name to a command bound to this controller's workspace.
+        /// The controller whose workspace the created commands act on.
         /// </summary>
         private IApplicationController _controller;
 
@@ -26,7 +26,7 @@ namespace Cohiba.Core
         /// Creates an instance of the <see cref="ICommand"/> using the specified type.
         /// </summary>
         /// <param name="commandName">The type of command.</param>
-        /// <returns>The requested instance or null of unable to be constructed.</returns>
+        /// <returns>The requested instance; an unknown or empty name throws.</returns>
         public ICommand CreateCommand(string commandName)
         {
             return CreateCommand(commandName, null);
@@ -37,7 +37,7 @@ namespace Cohiba.Core
         /// </summary>
         /// <param name="commandName">The name of the command.</param>
         /// <param name="args">The constructor parameters for the command.</param>
-        /// <returns>The requested instance or null of unable to be constructed.</returns>
+        /// <returns>The requested instance; an unknown or empty name throws.</returns>
         public ICommand CreateCommand(string commandName, params object[] args)
         {
             if (string.IsNullOrEmpty(commandName))

@@ -12,7 +12,7 @@ namespace Cohiba.Core
     public interface IApplicationController : IDisposable
     {
         /// <summary>
-        /// Controller that owns the device, presets and open file for a workspace.
+        /// The workspace this controller serves.
         /// </summary>
         IWorkspace Workspace { get; }
 

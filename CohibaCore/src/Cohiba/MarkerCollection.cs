@@ -37,9 +37,9 @@ namespace Cohiba
 
         // Constructors
         // ------------
-        public MarkerCollection(float maxFreqPt)
+        public MarkerCollection(float maxFreqMHz)
         {
-            _maxFreqMHz = maxFreqPt;
+            _maxFreqMHz = maxFreqMHz;
         }
 
         public MarkerCollection()
@@ -249,8 +249,7 @@ namespace Cohiba
                 _markers.Remove(marker);
                 marker.MarkerChanged -= MarkerChanged;
             }
-            // Raised even when the marker was not in the list, and outside the lock, unlike the
-            // event from Add.
+            // Raised even when the marker was not in the list.
             OnMarkerCollectionChanged(marker);
         }
         
