@@ -90,7 +90,7 @@ namespace Ralnovan.Core.IO
             _resolution = ByteEncoder.SwapBytes(reader.ReadUInt32());
             _samples = ByteEncoder.SwapBytes(reader.ReadUInt16());
             // Signed offset, read as a big-endian 32-bit value.
-            _ampOffset = (int)ByteEncoder.SwapBytes(reader.ReadInt32());
+            _ampOffset = ByteEncoder.SwapBytes(reader.ReadInt32());
             _ampResolution = ByteEncoder.SwapBytes(reader.ReadUInt32());
             _maxRssi = ByteEncoder.SwapBytes(reader.ReadUInt16());
             _notePosition = ByteEncoder.SwapBytes(reader.ReadInt64());

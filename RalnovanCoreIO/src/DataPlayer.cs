@@ -12,15 +12,15 @@ namespace Ralnovan.Core.IO
         private static readonly double UpdateInterval = 250;
 
         private DataWindow _window;
-        private IPlayerDelegate _player;
+        private IPlayerDelegate _playerDelegate;
         private Timer _timer;
         private PlayerState _state = PlayerState.Stopped;
         private object _lockObject = new object();
 
-        public DataPlayer(DataWindow window, IPlayerDelegate player)
+        public DataPlayer(DataWindow window, IPlayerDelegate playerDelegate)
         {
             _window = window;
-            _player = player;
+            _playerDelegate = playerDelegate;
             _timer = new Timer(UpdateInterval);
             _timer.Elapsed += new ElapsedEventHandler(Update);
         }
@@ -38,14 +38,14 @@ namespace Ralnovan.Core.IO
                 {
                     return;
                 }
-                _player.BeginResetModel();
-                _window.Enumerate(_player.EnumerateDataHandler);
-                _player.EndResetModel();
+                _playerDelegate.BeginResetModel();
+                _window.Enumerate(_playerDelegate.EnumerateDataHandler);
+                _playerDelegate.EndResetModel();
 
-                _window.HeadDataAdded += _player.OnHeadDataAdded;
-                _window.HeadDataRemoved += _player.OnHeadDataRemoved;
-                _window.TailDataAdded += _player.OnTailDataAdded;
-                _window.TailDataRemoved += _player.OnTailDataRemoved;
+                _window.HeadDataAdded += _playerDelegate.OnHeadDataAdded;
+                _window.HeadDataRemoved += _playerDelegate.OnHeadDataRemoved;
+                _window.TailDataAdded += _playerDelegate.OnTailDataAdded;
+                _window.TailDataRemoved += _playerDelegate.OnTailDataRemoved;
 
                 _state = PlayerState.Playing;
                 _timer.Start();
@@ -59,10 +59,10 @@ namespace Ralnovan.Core.IO
                 _timer.Stop();
                 if (_state == PlayerState.Playing)
                 {
-                    _window.HeadDataAdded -= _player.OnHeadDataAdded;
-                    _window.HeadDataRemoved -= _player.OnHeadDataRemoved;
-                    _window.TailDataAdded -= _player.OnTailDataAdded;
-                    _window.TailDataRemoved -= _player.OnTailDataRemoved;
+                    _window.HeadDataAdded -= _playerDelegate.OnHeadDataAdded;
+                    _window.HeadDataRemoved -= _playerDelegate.OnHeadDataRemoved;
+                    _window.TailDataAdded -= _playerDelegate.OnTailDataAdded;
+                    _window.TailDataRemoved -= _playerDelegate.OnTailDataRemoved;
                 }
                 _state = PlayerState.Stopped;
             }

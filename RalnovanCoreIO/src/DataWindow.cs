@@ -363,12 +363,12 @@ namespace Ralnovan.Core.IO
             else
             {
                 // Find the t' sweep
-                long t = FindSweepPosition(tPrime);
+                long tailPosition = FindSweepPosition(tPrime);
 
                 _tailTime = tPrime;
                 // The tail goes to the first sweep at or after tPrime. The iterator position is an
                 // int, so the long index is narrowed here.
-                _tail.Position = (int)t;
+                _tail.Position = (int)tailPosition;
             }
         }
 
@@ -870,7 +870,7 @@ namespace Ralnovan.Core.IO
         #region Utility methods
 
         /// <summary>
-        /// Finds the position of the sweep closest in time to (or exactly at) the desired sweep time
+        /// Finds the position of the first sweep at or after the desired sweep time
         /// </summary>
         /// <param name="desiredTime">The desired time.</param>
         /// <returns></returns>

@@ -72,18 +72,18 @@ namespace Ralnovan.Core.IO
             TimeSpan time = timestamp - SweepData.Epoch;
             // Whole seconds since SweepData.Epoch, stored as a 32-bit unsigned value, so
             // timestamps before Epoch do not fit.
-            uint sec = (uint)time.TotalSeconds;
+            uint seconds = (uint)time.TotalSeconds;
             // Only the millisecond part is kept, scaled to microseconds, for example 0.250 s gives
             // 250000.
-            uint offset = (uint)(time.Milliseconds * 1000);
+            uint microseconds = (uint)(time.Milliseconds * 1000);
 
-            byte[] timeBytes = BitConverter.GetBytes(sec);
+            byte[] timeBytes = BitConverter.GetBytes(seconds);
             // BitConverter follows machine byte order; reversing produces big-endian output on
             // little-endian hosts.
             Array.Reverse(timeBytes);
             _outputStream.Write(timeBytes, 0, timeBytes.Length);
 
-            timeBytes = BitConverter.GetBytes(offset);
+            timeBytes = BitConverter.GetBytes(microseconds);
             Array.Reverse(timeBytes);
             _outputStream.Write(timeBytes, 0, timeBytes.Length);
             _outputStream.Flush();

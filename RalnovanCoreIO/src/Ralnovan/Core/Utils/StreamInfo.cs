@@ -19,16 +19,16 @@ namespace Ralnovan.Core.Utils
 
         public StreamInfo(IO.DataHeader header)
         {
-            _minAmplitude = header.AmpOffset / 1000; // From uV to dBm
-            _maxAmplitude = (header.AmpOffset + (long)(header.AmpResolution * header.MaxRssi)) / 1000; // From uV to dBm
-            _minFrequencyMhz = (float)(header.Frequency / 1000); // From kHz to MHz
+            _minAmplitude = header.AmpOffset / 1000; // From thousandths of a dBm to dBm
+            _maxAmplitude = (header.AmpOffset + (long)(header.AmpResolution * header.MaxRssi)) / 1000; // From thousandths of a dBm to dBm
+            _minFrequencyMhz = header.Frequency / 1000; // From kHz to MHz
             // Resolution is treated as Hz per sample. For example, Frequency 100000 kHz, 1000
             // samples and Resolution 10000 give (100000 + 10000) / 1000 = 110 MHz.
-            _maxFrequencyMhz = ((float)header.Frequency + (header.Samples * (float)header.Resolution / 1000f)) / 1000f; // From kHz to MHz
+            _maxFrequencyMhz = (header.Frequency + (header.Samples * (float)header.Resolution / 1000f)) / 1000f; // From kHz to MHz
             _samplesWidth = header.Samples;
             _samplesHeight = header.MaxRssi;
-            _ampRes = (float)header.AmpResolution / 1000; // from uV to dBm
-            _freqRes = (float)header.Resolution / 1e6f; // from Hz to MHz
+            _ampRes = (float)header.AmpResolution / 1000; // from thousandths of a dB to dB
+            _freqRes = header.Resolution / 1e6f; // from Hz to MHz
 
             // Hardware versions not listed here get 0.
             switch (header.HardwareVersion)
