@@ -105,8 +105,7 @@ namespace Ralnovan.Core.Gfx
         }
 
         /// <summary>
-        /// A zoom factor of 1 leaves the scale unchanged and lets the renderer refresh its view for
-        /// the new size; throws if no renderer is set.
+        /// A zoom factor of 1 leaves the camera where it is; throws if no renderer is set.
         /// </summary>
         private void SceneView_Resize(object sender, EventArgs e)
         {

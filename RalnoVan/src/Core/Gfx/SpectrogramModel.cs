@@ -54,15 +54,15 @@ namespace Ralnovan.Core.Gfx
                uint minFreq = _dataWindow.Header.Frequency;
                uint maxFreq = _dataWindow.Header.Frequency + (_dataWindow.Header.Resolution / 1000) * _dataWindow.Header.Samples;
                float span = maxFreq - minFreq;
-               uint timeSteps = 100000;
+               uint freqStep = 100000;
                // MHz scope
-               if (span <= 10000) { timeSteps = 1000; }
-               else if (span <= 50000) { timeSteps = 5000; }
-               else if (span <= 100000) { timeSteps = 10000; }
-               else if (span <= 500000) { timeSteps = 50000; }
-               else { timeSteps = 100000; }
+               if (span <= 10000) { freqStep = 1000; }
+               else if (span <= 50000) { freqStep = 5000; }
+               else if (span <= 100000) { freqStep = 10000; }
+               else if (span <= 500000) { freqStep = 50000; }
+               else { freqStep = 100000; }
            
-               return timeSteps;
+               return freqStep;
             }
         }
 
@@ -99,9 +99,9 @@ namespace Ralnovan.Core.Gfx
 
             // Labels start left of the grid by 8 cells of DeltaZ so the frequency text does not
             // overlap the surface.
-            float freqX = first.X - (8 /*frequency string max length*/ * _grid.DeltaZ);
-            float xZ = first.Y - (15 * _grid.DeltaZ);
-            float yY = last.Z - (3 * _grid.DeltaZ);
+            float labelX = first.X - (8 /*frequency string max length*/ * _grid.DeltaZ);
+            float labelY = first.Y - (15 * _grid.DeltaZ);
+            float labelZ = last.Z - (3 * _grid.DeltaZ);
 
             Microsoft.DirectX.Vector3 scale = new Microsoft.DirectX.Vector3(10.0f, 10.0f, 10.0f) * _grid.DeltaZ;
 
@@ -110,16 +110,16 @@ namespace Ralnovan.Core.Gfx
             {
                 Ralnovan.Core.Gfx.Text text = new Text((minFreq / 1000).ToString(), _device);
                 Add(text);
-                text.Position = new Microsoft.DirectX.Vector3(freqX, xZ, yY);
+                text.Position = new Microsoft.DirectX.Vector3(labelX, labelY, labelZ);
                 text.Scaling = scale;
-                freqX += xInc;
+                labelX += xInc;
                 // minFreq is mutated here, so it must not be reused after this loop.
                 minFreq += deltaFreq;
             }
 
             // create Y axis labels...
-            xZ = first.Y - (4 * _grid.DeltaZ);
-            yY = last.Z - (3 * _grid.DeltaZ);
+            labelY = first.Y - (4 * _grid.DeltaZ);
+            labelZ = last.Z - (3 * _grid.DeltaZ);
 
            
 
@@ -130,10 +130,10 @@ namespace Ralnovan.Core.Gfx
                 Add(text);
                 // Right-aligns each amplitude label by moving it left in proportion to its text
                 // length.
-                freqX = first.X - (ampValue.Length * 5/*amp string max length*/ * _grid.DeltaZ);
-                text.Position = new Microsoft.DirectX.Vector3(freqX, xZ, yY);
+                labelX = first.X - (ampValue.Length * 5 * _grid.DeltaZ);
+                text.Position = new Microsoft.DirectX.Vector3(labelX, labelY, labelZ);
                 text.Scaling = scale;
-                xZ += yInc;
+                labelY += yInc;
                 minAmp += deltaAmp;
             }
         }
@@ -151,8 +151,7 @@ namespace Ralnovan.Core.Gfx
             Microsoft.DirectX.Direct3D.CustomVertex.PositionNormalColored first = _grid.Vertices[0];
             Microsoft.DirectX.Direct3D.CustomVertex.PositionNormalColored last = _grid.Vertices[_grid.Vertices.Length - 1];
 
-            System.Drawing.Color c = System.Drawing.Color.FromArgb(204, 204, 204);
-            int color = c.ToArgb();
+            int color = System.Drawing.Color.FromArgb(204, 204, 204).ToArgb();
             float xtotal = Math.Abs(last.X - first.X);
             float ytotal = Math.Abs(last.Z - first.Z);
             float ztotal = _height*_ampScale;
@@ -160,9 +159,9 @@ namespace Ralnovan.Core.Gfx
             int ysize = 10;
             int zsize = 10;
 
-            float xIncrement = xtotal / (float)xSteps;
-            float yIncrement = ytotal / (float)ysize;
-            float zIncrement = ztotal / (float)zsize;
+            float xIncrement = xtotal / xSteps;
+            float yIncrement = ytotal / ysize;
+            float zIncrement = ztotal / zsize;
 
             // Four vertices per step in each of the three loops plus 4 for the far edge: (4 *
             // (floor(xSteps)+2)) covers the x loop and its extra 4 slots. The size must match the
@@ -347,8 +346,8 @@ namespace Ralnovan.Core.Gfx
         {
             _grid = new Grid(depth,
                              width,
-                             (float)depth / 250.0f,
-                             (float)width / 250.0f,
+                             depth / 250.0f,
+                             width / 250.0f,
                              Microsoft.DirectX.Vector3.Empty);
 
             _grid.ComputeNormals();
@@ -584,13 +583,13 @@ namespace Ralnovan.Core.Gfx
         /// Box average over (2r+1)^2 cells, with edge cells using fewer samples. The result is
         /// clamped to the cutoff and then raised by a stepped offset.
         /// </summary>
-        private float ComputeFilteredValue(int row, int col, int filterSize)
+        private float ComputeFilteredValue(int row, int col, int radius)
         {
             float val = 0.0f;
             float denom = 0.0f;
-            for (int i = row - filterSize; i <= row + filterSize; i++)
+            for (int i = row - radius; i <= row + radius; i++)
             {
-                for (int j = col - filterSize; j <= col + filterSize; j++)
+                for (int j = col - radius; j <= col + radius; j++)
                 {
                     if (InBounds(i,j))
                     {

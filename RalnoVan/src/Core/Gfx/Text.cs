@@ -56,15 +56,15 @@ namespace Ralnovan.Core.Gfx
 		/// </summary>
 		public override void Draw()
 		{
-			Device d = _device.Device;
+			Device device = _device.Device;
 			
-			bool l = d.RenderState.Lighting;
+			bool lighting = device.RenderState.Lighting;
 			
-			d.RenderState.Lighting = false;
+			device.RenderState.Lighting = false;
 			
 			_mesh.DrawSubset(0);
 			
-			_device.RenderState.Lighting = l;
+			_device.RenderState.Lighting = lighting;
 		}
 	}
 }

@@ -473,7 +473,7 @@ namespace RalnoVan.UI.Models
 				for (int x = 0; x < _width; x++)
 				{
 					if (_rawDensityMap[x, y] > 0)
-						normalizedDensityMap[x, y] = (float)_rawDensityMap[x, y] / (float)_sweeps.Count;
+						normalizedDensityMap[x, y] = (float)_rawDensityMap[x, y] / _sweeps.Count;
 					else
 						normalizedDensityMap[x, y] = 0f;
 				}

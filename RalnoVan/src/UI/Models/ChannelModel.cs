@@ -108,7 +108,7 @@ namespace RalnoVan.UI.Models
 			OnModelReset();
 		}
 
-		private void WaterFallModelChanged(object sencer, WaterfallModelChangedEventArgs e)
+		private void WaterFallModelChanged(object sender, WaterfallModelChangedEventArgs e)
 		{
 
 			DateTime time = e.Line.Timestamp;

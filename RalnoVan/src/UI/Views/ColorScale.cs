@@ -171,7 +171,7 @@ namespace RalnoVan.UI.Views
             float labelValue = _minValue + ampIncrement / 2;
 
             // Check label widths to find maximum label width.
-            //  Labels are first and last options, as well as Half-scale.
+            //  Labels are first and last options.
             String testLabel = Math.Round(labelValue).ToString();
             // Measures the bottom value first. The wider of the bottom and top labels then sets
             // the space reserved for numbers.
@@ -249,21 +249,21 @@ namespace RalnoVan.UI.Views
         private void DrawLabel()
         {
             // Get graphics context
-            Graphics c = this.CreateGraphics();
+            Graphics graphics = this.CreateGraphics();
 
             // Find dimensions of label
-            SizeF size = c.MeasureString(_labelText, _labelFont);
+            SizeF size = graphics.MeasureString(_labelText, _labelFont);
 
             // Make rotation point just left and middle of typeface
             PointF point = new PointF((float)(_margin - 4), this.Height / 2f);
 
             // Rotate about specified point
-            Matrix t = c.Transform;
+            Matrix transform = graphics.Transform;
             // Rotating -90 degrees about the left-middle point makes the caption read from bottom
             // to top, centred on the control's height.
-            t.RotateAt(-90, point);
-            c.Transform = t;
-            t.Dispose();
+            transform.RotateAt(-90, point);
+            graphics.Transform = transform;
+            transform.Dispose();
 
             // Create string format for center-aligned drawing of text
             StringFormat sf = new StringFormat();
@@ -275,10 +275,10 @@ namespace RalnoVan.UI.Views
             // text color
             SolidBrush brush = new SolidBrush(this.ForeColor);
 
-            // draw the text centered at _point vertical rotation, and reset graphics back
-            c.DrawString(_labelText, _labelFont, brush, point, sf);
+            // draw the text centred on point in the rotated frame
+            graphics.DrawString(_labelText, _labelFont, brush, point, sf);
             // Cleanup graphics context
-            c.Dispose();
+            graphics.Dispose();
             brush.Dispose();
             sf.Dispose();
         }

@@ -83,11 +83,11 @@ namespace RalnoVan.UI.Views
                 _markers = value;
                 
                 // Redraw screen when marker list is modified.
-                _markers.MarkerCollectionChanged += new EventHandler<MarkerEventArgs>(_markers_MarkerRemoved);
+                _markers.MarkerCollectionChanged += new EventHandler<MarkerEventArgs>(_markers_MarkerCollectionChanged);
             }
         }
 
-        private void _markers_MarkerRemoved(object sender, MarkerEventArgs e)
+        private void _markers_MarkerCollectionChanged(object sender, MarkerEventArgs e)
         {
             this.Invalidate();
         }
@@ -598,7 +598,7 @@ namespace RalnoVan.UI.Views
                             mhz += mhzIncrement;
                         }
                         int index = mhz;
-                        using (SolidBrush fba = new SolidBrush(ForeColor))
+                        using (SolidBrush textBrush = new SolidBrush(ForeColor))
                         using (Pen gridpen = new Pen(_gridColor))
                         {
                             // Likewise stops half a step short of the right edge.
@@ -607,7 +607,7 @@ namespace RalnoVan.UI.Views
                                 x = Margin.Left + (index - _info.MinFrequencyMhz) * PixelsPerMHz;
                                 y = Height - Margin.Bottom + 5;
 
-                                g.DrawString(index.ToString(), Font, fba, x - 14, y);
+                                g.DrawString(index.ToString(), Font, textBrush, x - 14, y);
                                 index += mhzIncrement;
 
                                 gridpen.Color = _gridColor;
@@ -629,7 +629,7 @@ namespace RalnoVan.UI.Views
                         {
                             lock (_wifiChannels)
                             {
-                                using (SolidBrush fba = new SolidBrush(ForeColor))
+                                using (SolidBrush textBrush = new SolidBrush(ForeColor))
                                 {
                                     foreach (Channel channel in _wifiChannels)
                                     {
@@ -638,7 +638,7 @@ namespace RalnoVan.UI.Views
                                         float chanMiddle = (channel.MaxFreqMhz + channel.MinFreqMhz) / 2;
                                         x = Margin.Left + (chanMiddle - _info.MinFrequencyMhz) * PixelsPerMHz;
                                         x -= g.MeasureString(channel.Name.ToString(), Font).Width / 2f;
-                                        g.DrawString(channel.Name.ToString(), Font, fba, x, y);
+                                        g.DrawString(channel.Name.ToString(), Font, textBrush, x, y);
                                     }
                                 }
                             }
@@ -652,7 +652,7 @@ namespace RalnoVan.UI.Views
                         {
                             lock (_zigbeeChannels)
                             {
-                                using (SolidBrush fba = new SolidBrush(ForeColor))
+                                using (SolidBrush textBrush = new SolidBrush(ForeColor))
                                 using (Pen gridpen = new Pen(_gridColor))
                                 {
                                     // Draws the left edge of the first channel, then each channel
@@ -686,7 +686,7 @@ namespace RalnoVan.UI.Views
 
                                         x -= g.MeasureString(channel.Name.ToString(), Font).Width / 2f;
 
-                                        g.DrawString(channel.Name.ToString(), Font, fba, x, y);
+                                        g.DrawString(channel.Name.ToString(), Font, textBrush, x, y);
                                     }
                                 }
                             }
@@ -777,9 +777,9 @@ namespace RalnoVan.UI.Views
             if (null != _info)
             {
                 // Scales the pixel offset by samples per pixel and rounds; e.g. 800 pixels showing
-                // 400 samples maps x = Margin.Left + 101 to sample 51. Returns 0 when no stream
+                // 400 samples maps x = Margin.Left + 102 to sample 51. Returns 0 when no stream
                 // info is set.
-                freq = (int)Math.Round((x - Margin.Left) / ((float)_graphRect.Width / (float)_info.SamplesWidth));
+                freq = (int)Math.Round((x - Margin.Left) / ((float)_graphRect.Width / _info.SamplesWidth));
             }
 
             return freq;

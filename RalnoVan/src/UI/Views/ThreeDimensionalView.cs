@@ -151,11 +151,11 @@ namespace RalnoVan.UI.Views
         /// </summary>
         private void appModel_NoiseFloorChanged(object sender, NoiseFloorChangedEventArgs e)
         {
-            // Scaling by 0.935 and 0.85 widens the range around the reported floor and ceiling;
-            // e.g. a floor of -100 gives -93.5.
-            _model.colorRangeMin = (float)e.NoiseFloor * 0.935f;
+            // The floor is scaled to 93.5% and the ceiling to 85% of the reported RSSI rows; e.g.
+            // a floor of 100 gives 93.5.
+            _model.colorRangeMin = e.NoiseFloor * 0.935f;
             colorScale.minValue = _info.RssiToAmp(_model.colorRangeMin);
-            _model.colorRangeMax = (float)e.DataCeiling * 0.85f;
+            _model.colorRangeMax = e.DataCeiling * 0.85f;
             colorScale.maxValue = _info.RssiToAmp(_model.colorRangeMax);
         }
 
