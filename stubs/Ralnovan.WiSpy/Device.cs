@@ -42,7 +42,7 @@ namespace Ralnovan.WiSpy
             _capabilities = new DeviceCapabilities(new float[] { 2400, 5150 }, new float[] { 2495, 5850 });
 
             double startHz = _capabilities.FrequencyMin;
-            double spanHz = (double)_capabilities.FrequencyMax - startHz;
+            double spanHz = _capabilities.FrequencyMax - startHz;
             _sweepSettings = new SweepSettings((uint)Math.Round(startHz / 1000.0),
                                                (uint)Math.Round(spanHz / DefaultPoints),
                                                DefaultPoints);

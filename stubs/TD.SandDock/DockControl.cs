@@ -94,8 +94,8 @@ namespace TD.SandDock
         }
 
         /// <summary>
-        /// Whether the user may close this control (a middle click on a document's tab). Close
-        /// called from code works either way.
+        /// Whether the user may close this control; only kept, as nothing here lets the user close
+        /// one. Close called from code works either way.
         /// </summary>
         [DefaultValue(true)]
         public bool AllowClose

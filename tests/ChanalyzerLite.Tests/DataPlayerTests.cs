@@ -37,17 +37,17 @@ namespace ChanalyzerLite.Tests
                 DataWindow window = new DataWindow(file);
                 window.Initialize();
                 window.Move(TimeSpan.FromSeconds(2));
-                RecordingDelegate player = new RecordingDelegate();
-                DataPlayer dataPlayer = new DataPlayer(window, player);
+                RecordingDelegate recorder = new RecordingDelegate();
+                DataPlayer dataPlayer = new DataPlayer(window, recorder);
 
                 dataPlayer.Start();
                 Assert.Equal(PlayerState.Playing, dataPlayer.State);
-                Assert.Equal(new[] { "begin", "enumerate", "enumerate", "end" }, player.Calls.ToArray());
+                Assert.Equal(new[] { "begin", "enumerate", "enumerate", "end" }, recorder.Calls.ToArray());
 
                 writer.WriteData(Recordings.Sweep(3, 10, 40));
                 writer.WriteData(Recordings.Sweep(4, 10, 41));
-                Assert.True(Recordings.WaitFor(delegate { lock (player) return player.Sweeps.Count == 4; }));
-                Assert.Equal(Recordings.Start.AddSeconds(4), player.Sweeps[3]);
+                Assert.True(Recordings.WaitFor(delegate { lock (recorder) return recorder.Sweeps.Count == 4; }));
+                Assert.Equal(Recordings.Start.AddSeconds(4), recorder.Sweeps[3]);
 
                 dataPlayer.Stop();
                 Assert.Equal(PlayerState.Stopped, dataPlayer.State);

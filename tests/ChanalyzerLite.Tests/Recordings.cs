@@ -31,7 +31,7 @@ namespace ChanalyzerLite.Tests
         {
             DataWriter writer = new DataWriter(file.CreateStream(false));
             DataHeader header = writer.Header;
-            header.HardwareVersion = 4;
+            header.HardwareVersion = (ushort)Ralnovan.WiSpy.HardwareVersion.WiSpy_DBx;
             header.Frequency = 2400000;
             header.Resolution = 950000;
             header.Samples = samples;
